@@ -134,7 +134,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static Object Load( string path ) => Engine.prefabs.TryGetValue( path, out var build ) ? new Prefab { name = path, build = build } : null;
+		public static Object Load( string path ) => Engine.prefabs.TryGetValue( path, out var build ) ? new Prefab { build = build } : null;
 	}
 
 	public class GameObject : Object
@@ -161,7 +161,6 @@ namespace UnityEngine
 		{
 			T c = (T)Activator.CreateInstance( typeof( T ), true );
 			c.gameObject = this;
-			c.name = name;
 			components.Add( c );
 			return c;
 		}
@@ -261,7 +260,6 @@ namespace UnityEngine
 		}
 		internal static Vector3 Scale( Vector3 a, Vector3 b ) => new Vector3( a.x * b.x, a.y * b.y, a.z * b.z );
 
-		public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 	}
 
 	public struct Color

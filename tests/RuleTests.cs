@@ -39,6 +39,7 @@ public class RuleTests : Play
 	public void NoAdAfterARoundUnderTenPoints()
 	{
 		LineWalk walk = ToGame();
+		Run( 2.6f );
 		RunUntil( () => !walk.inPlay );
 		Run( 2.1f );
 		Assert.Equal( 1, Count( "Ad: " ) );
