@@ -107,7 +107,7 @@ public class LineWalk : MonoBehaviour {
 			
 			if( lpx<holeMinX )
 				holeMinX = lpx;
-			else if( lpx> holeMaxX )
+			if( lpx> holeMaxX )
 				holeMaxX = lpx;
 		}
 
@@ -162,7 +162,7 @@ public class LineWalk : MonoBehaviour {
 
 		int msec = Random.Range(1, holes.Length+1 );
 	
-		while( msec == lastHoleSetup )
+		while( msec == lastHoleSetup && holes.Length > 1 )
 			msec = Random.Range(1, holes.Length+1 );
 
 		ArrangeHoles( msec, Random.Range( holeMinSize, holeMaxSize ) );

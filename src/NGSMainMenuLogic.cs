@@ -67,7 +67,11 @@ public class NGSMainMenuLogic : MonoBehaviour {
 	}
 	
 	public void MoreGamesURL(){
+#if UNITY_IOS
+		Application.OpenURL( moreGamesAppleURL );
+#else
 		Application.OpenURL( moreGamesAndroidURL );
+#endif
 	}
 	
 	public void NextScene(){

@@ -7,11 +7,11 @@ public class SPAdShowInterstitial : MonoBehaviour
 
     public bool showInterstitialAfterStart = true;
     /// <summary>
-    /// Does nothing unless an interstitial has already finished loading.
+    /// Does nothing unless the ad manager has started and an interstitial has finished loading.
     /// </summary>
     void Start()
     {     
-        if(showInterstitialAfterStart)
+        if(showInterstitialAfterStart && SPAdmobManager.GetInstance() != null)
         {
             SPAdmobManager.GetInstance().ShowInterstitial();
         }

@@ -29,7 +29,7 @@ public class SPAdmobManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {        
-        // The first instance survives scene loads; later copies destroy their own game object.
+        // The first instance survives scene loads; later copies destroy their own game object and load no ad.
         if(instance == null)
         {
             instance = this;
@@ -38,6 +38,7 @@ public class SPAdmobManager : MonoBehaviour
         else
         {
             Destroy(transform.gameObject);
+            return;
         }
 
         LoadInterstitial();
@@ -45,7 +46,11 @@ public class SPAdmobManager : MonoBehaviour
 
     public void LoadBanner()
     {
+#if UNITY_IOS
+        string adUnitId = IOSBannerID;
+#else
         string adUnitId = AndroidBannerID;
+#endif
 
         // Only one banner view is made; repeat calls keep the existing one.
         if(bannerView != null)
@@ -66,7 +71,11 @@ public class SPAdmobManager : MonoBehaviour
     }
     public void LoadInterstitial()
     {
+#if UNITY_IOS
+        string adUnitId = IOSinterstitialID;
+#else
         string adUnitId = AndroidInterstitialID;
+#endif
 
         // Release the previous ad before replacing it.
         DestroyInterstitial();

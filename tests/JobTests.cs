@@ -64,10 +64,14 @@ public class JobTests : Play
 		Assert.Equal( -3f, holder.position.y, 0.01 );
 	}
 
-	[Fact]
-	public void WalkerSweepsAndEachBounceScoresAndMovesHoles()
+	[Theory]
+	[InlineData( false )]
+	[InlineData( true )]
+	public void WalkerSweepsAndEachBounceScoresAndMovesHoles( bool holesInDecreasingX )
 	{
 		LineWalk walk = ToGame( false );
+		if( holesInDecreasingX )
+			Array.Reverse( walk.holes );
 		NGSGameLogic logic = Find<NGSGameLogic>();
 		Run( 2.6f );
 		List<string> setups = new List<string>();
@@ -239,9 +243,15 @@ public class JobTests : Play
 		Assert.Equal( 1, Count( "Banner: banner-unit at Top" ) );
 		ToGame();
 		Find<NGSGameLogic>().ReturnToMenu();
-		Run( 0.04f );
+		Run( 0.02f );
+		ads.gameObject.SetActive( false );
+		SPAdmobManager copy = Find<SPAdmobManager>();
+		ads.gameObject.SetActive( true );
+		Run( 0.02f );
 		Assert.Same( ads, SPAdmobManager.GetInstance() );
 		Assert.True( ads != null );
+		Assert.True( copy == null );
+		Assert.False( copy.ShowInterstitial() );
 	}
 
 	[Fact]
