@@ -160,12 +160,12 @@ public class LineWalk : MonoBehaviour {
 
 	void ArrangeHoles(){
 
-		int msec = Random.Range(1, holes.Length+1 );
+		int setup = Random.Range(1, holes.Length+1 );
 	
-		while( msec == lastHoleSetup && holes.Length > 1 )
-			msec = Random.Range(1, holes.Length+1 );
+		while( setup == lastHoleSetup && holes.Length > 1 )
+			setup = Random.Range(1, holes.Length+1 );
 
-		ArrangeHoles( msec, Random.Range( holeMinSize, holeMaxSize ) );
+		ArrangeHoles( setup, Random.Range( holeMinSize, holeMaxSize ) );
 		
 	}
 

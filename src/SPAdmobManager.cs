@@ -23,7 +23,7 @@ public class SPAdmobManager : MonoBehaviour
 
     public static SPAdmobManager GetInstance()
     {
-        return instance;;
+        return instance;
     }
 
     // Start is called before the first frame update
