@@ -23,9 +23,8 @@ public class LineParticle : MonoBehaviour {
 		else if( angle > 360f )
 			angle -= 360f;
 
-		// 0.017453 converts degrees to radians.
-		float x = radius * Mathf.Cos( angle * 0.017453f );
-		float y = radius * Mathf.Sin( angle * 0.017453f );
+		float x = radius * Mathf.Cos( angle * Mathf.Deg2Rad );
+		float y = radius * Mathf.Sin( angle * Mathf.Deg2Rad );
 
 		transform.position = new Vector3( x, y, 0f );
 		transform.eulerAngles = new Vector3( angle, 270f, 0f );
