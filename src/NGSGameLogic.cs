@@ -45,16 +45,8 @@ public class NGSGameLogic : MonoBehaviour {
 	}
 	string LabelScoreText(){
 		
-		string sp = string.Empty;
-		
 		string hiStr = NGSMainMenuLogic.LoadHiScore().ToString();
 		string sStr = score.ToString();
-		
-		int l  = hiStr.Length - sStr.Length;
-		
-		for( int i = 0; i < l; i ++ )
-			sp += " ";
-		
 		
 		return "HiScore: " + hiStr + " Score: " + sStr;
 		

@@ -15,9 +15,7 @@ public class SPRatePopUp : MonoBehaviour
 
     public void RatePop()
     {
-        bool isNetworkConect = true;
-
-        isNetworkConect = false;
+        bool isNetworkConect = false;
 
         if(isNetworkConect)
         {
