@@ -5,9 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of PLAN.md, in its order.
+/// One test for each thing the game does, in the order a player meets them.
 /// </summary>
-public class JobTests : Play
+public class GameTests : Play
 {
 	[Fact]
 	public void MenuShowsRightAlignedScoresAndTiltsTitle()
